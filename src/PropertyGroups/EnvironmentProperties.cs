@@ -127,10 +127,12 @@ namespace MixpanelAdvanced.PropertyGroups
             {
                 try
                 {
-                    WebClient changeool = new WebClient();
-                    return JObject
-                        .Parse(changeool
-                            .DownloadString(new Uri(ApiServer, "/cg/status")));
+                    using (WebClient changeool = new WebClient())
+                    {
+                        return JObject
+                            .Parse(changeool
+                                .DownloadString(new Uri(ApiServer, "/cg/status")));
+                    }
                 }
                 catch (Exception)
                 {
