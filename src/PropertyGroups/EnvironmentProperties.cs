@@ -127,10 +127,10 @@ namespace MixpanelAdvanced.PropertyGroups
             {
                 try
                 {
-                    using (WebClient changeool = new WebClient())
+                    using (WebClient webClient = new WebClient())
                     {
                         return JObject
-                            .Parse(changeool
+                            .Parse(webClient
                                 .DownloadString(new Uri(ApiServer, "/cg/status")));
                     }
                 }
